@@ -42,12 +42,16 @@ public class Garage_Car : MonoBehaviour
 		switch(PlayerPrefs.GetInt("CurrentCar"))
 		{
 		case 0:
+			car_Color1();
 			break;
 		case 1:
+			car_Color2();
 			break;
 		case 2:
+			car_Color3();
 			break;
 		case 3:
+			car_Color4();
 			break;
 		}
 	}	
