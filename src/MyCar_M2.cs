@@ -150,6 +150,61 @@ public class MyCar_M2 : MonoBehaviour
         }
     }
 
+    public virtual void Update()
+    {
+        // The start button sets racePressed: startText counts down three seconds, then the race
+        // starts for every car.
+        if (racePressed && !Go_M2)
+        {
+            timeCount += Time.deltaTime;
+            if (timeCount < 3)
+                startText.text = (3 - (int)timeCount).ToString();
+            else
+            {
+                startText.text = "Go";
+                Go_M2 = true;
+                AI_Car_M2.startRace = true;
+            }
+        }
+
+        // Until the start the whole second is held, as the AI scripts hold theirs; the clock then
+        // counts as AI_Car_M2's does, so the two finish times compare.
+        if (!Go_M2)
+        {
+            startTime = (int) Time.time;
+            return;
+        }
+        if (gameFinished_M2)
+            return;
+
+        timeCount = Time.time - startTime + 1;
+        min = (int) timeCount / 60;
+        sec = (int) timeCount % 60;
+        fraction = (int) (timeCount * 100) % 100;
+        timer.text = string.Format("{0:00}:{1:00}:{2:00}", min, sec, fraction);
+
+        coveredDistance_M2 = ((finishLine.transform.position.z - transform.position.z) / 4991) * 665;
+
+        EngineRPM = (FrontLeftWheel.rpm + FrontRightWheel.rpm) / 2 * GearRatio[CurrentGear];
+        FrontLeftWheel.motorTorque = EngineTorque / GearRatio[CurrentGear] * Value;
+        FrontRightWheel.motorTorque = EngineTorque / GearRatio[CurrentGear] * Value;
+
+        // Phases 0 to 2 split MinEngineRPM..MaxEngineRPM in three; phase 3 is at or above
+        // MaxEngineRPM, and gearTimer marks when it began (once is cleared by each shift).
+        if (EngineRPM >= MaxEngineRPM)
+        {
+            shiftingPhase = 3;
+            if (!once)
+            {
+                gearTimer = Time.time;
+                once = true;
+            }
+        }
+        else
+            shiftingPhase = (int) Mathf.Clamp((EngineRPM - MinEngineRPM) / (MaxEngineRPM - MinEngineRPM) * 3, 0, 2);
+        gearTexture.texture = gearHud[shiftingPhase];
+    }
+
     /// <summary>
     /// Advances one gear per call and never past index 5.
     /// </summary>
