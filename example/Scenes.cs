@@ -290,7 +290,7 @@ public static class Scenes
 		car.car_Body = player.root;
 		car.materials_List = Paints(4);
 
-		var enemy = new Car("Opponent", "EnemyCar", 4, 0, 350);
+		var enemy = new Car("Opponent", "EnemyCar", 4, 0, 240);
 		var opponent = enemy.Drive(Add<AI_Car_M2>(enemy.root));
 		opponent.PlayerCar = player.root;
 		opponent.GearRatio = new[] { 4f, 3f, 2.3f, 1.8f, 1.4f };

@@ -149,10 +149,8 @@ namespace UnityEngine
 					{
 						if (b.isTrigger && !a.isTrigger)
 							(a, b) = (b, a);
-						var key = ((Object)a, (Object)(b.attachedRigidbody ?? (Object)b));
-						// The body's own collider speaks for it, since its object carries the tag.
-						if (!nowTriggers.ContainsKey(key) || b.gameObject == Owner(b))
-							nowTriggers[key] = (a, b);
+						// Once a body: its own collider speaks for it, since its object carries the tag.
+						nowTriggers[(a, (Object)b.attachedRigidbody ?? b)] = (a, Owner(b).GetComponent<Collider>() ?? b);
 						continue;
 					}
 					Touch(nowTouching, a, b);
