@@ -38,7 +38,6 @@ public static class Scenes
 	}
 	static T Add<T>(GameObject go) where T : Component { return go.AddComponent<T>(); }
 	static Texture2D Tex(string name, int width = 64, int height = 64) { return new Texture2D(width, height) { name = name }; }
-	static Texture2D[] Pair(string name) { return new[] { Tex(name + "_up"), Tex(name + "_down") }; }
 	static GUISkin Skin(string name) { return new GUISkin { name = name }; }
 	static AudioClip Clip(string name) { return new AudioClip { name = name }; }
 	static Material[] Paints(int count)
@@ -57,6 +56,17 @@ public static class Scenes
 		gui.texture = texture;
 		go.SetActive(active);
 		return gui;
+	}
+	/// <summary>A GUITexture button with its script, which shows its first texture and goes by its name.</summary>
+	static T Button<T>(string name, float x, float y, float w, float h, bool active = true) where T : Component
+	{
+		var textures = new[] { Tex(name + "_up"), Tex(name + "_down") };
+		var gui = Gui(name, x, y, w, h, textures[0], active);
+		var button = Add<T>(gui.gameObject);
+		Set(button, "btn_GUITexture", gui);
+		Set(button, "btn_Textures", textures);
+		Set(button, "btn_Name", name);
+		return button;
 	}
 	static GUIText Text(string name) { return Add<GUIText>(Obj(name)); }
 
@@ -122,29 +132,11 @@ public static class Scenes
 		singleton.start_Sound = Clip("start");
 		var menu = new[] { "MyCars", "Settings", "Credits" };
 		for (int i = 0; i < menu.Length; i++)
-		{
-			var textures = Pair(menu[i]);
-			var gui = Gui(menu[i], 100 + i * 322, 620, 180, 80, textures[0]);
-			var button = Add<Menu_Buttons>(gui.gameObject);
-			button.btn_GUITexture = gui;
-			button.btn_Textures = textures;
-			button.btn_Name = menu[i];
-		}
+			Button<Menu_Buttons>(menu[i], 100 + i * 322, 620, 180, 80);
 		var levels = new[] { "Level0", "Level1", "Level2", "Level3", "Level4", "Level5", "FreeLevel" };
 		for (int i = 0; i < levels.Length; i++)
-		{
-			var textures = Pair(levels[i]);
-			var gui = Gui(levels[i], 20 + i * 140, 120, 120, 100, textures[0]);
-			var button = Add<Levels_Buttons>(gui.gameObject);
-			button.btn_GUITexture = gui;
-			button.btn_Textures = textures;
-			button.btn_Name = levels[i];
-		}
-		var raceTextures = Pair("race");
-		var raceGui = Gui("Race", 412, 290, 200, 80, raceTextures[0]);
-		var race = Add<Start_Race>(raceGui.gameObject);
-		race.btn_GUITexture = raceGui;
-		race.btn_Textures = raceTextures;
+			Button<Levels_Buttons>(levels[i], 20 + i * 140, 120, 120, 100);
+		var race = Button<Start_Race>("Race", 412, 290, 200, 80);
 		race.message = Tex("message", 1024, 768);
 		race.skin = Skin("message_Skin");
 		race.gameObjects = new GameObject[5];
@@ -172,14 +164,7 @@ public static class Scenes
 		var rects = new[] { 560f, 560f, 720f, 20f };
 		var guis = new GUITexture[4];
 		for (int i = 0; i < 4; i++)
-		{
-			var textures = Pair(buttons[i]);
-			guis[i] = Gui(buttons[i], rects[i], 660, 140, 80, textures[0], buttons[i] == "Back");
-			var button = Add<Buttons>(guis[i].gameObject);
-			button.btn_GUITexture = guis[i];
-			button.btn_Textures = textures;
-			button.btn_Name = buttons[i];
-		}
+			guis[i] = Button<Buttons>(buttons[i], rects[i], 660, 140, 80, buttons[i] == "Back").btn_GUITexture;
 		controller.select_Btn = guis[0];
 		controller.unLock_Btn = guis[1];
 		controller.customize_Btn = guis[2];

@@ -264,7 +264,7 @@ namespace UnityEngine
 		public static void DeleteAll() { values.Clear(); }
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Ended }
 	public enum KeyCode { Escape }
 
 	public struct Touch

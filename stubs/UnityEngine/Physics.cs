@@ -9,8 +9,7 @@ namespace UnityEngine
 	[Flags]
 	public enum RigidbodyConstraints
 	{
-		None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8,
-		FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64, FreezeAll = 126
+		FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationY = 32, FreezeAll = 126
 	}
 
 	public sealed class Rigidbody : Component
@@ -54,7 +53,7 @@ namespace UnityEngine
 		internal Vector3 min, max;
 
 		internal virtual Vector3 extent { get { return Vector3.zero; } }
-		public Rigidbody attachedRigidbody
+		internal Rigidbody attachedRigidbody
 		{
 			get
 			{
