@@ -28,7 +28,7 @@ public static class Program
 					Engine.Frame();
 				loaded = false;
 			}
-			catch (FormatException)
+			catch (Exception e) when (e is FormatException || e is ArgumentException || e is IndexOutOfRangeException)
 			{
 				Console.WriteLine("? " + line);
 			}

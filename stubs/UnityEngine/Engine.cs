@@ -84,7 +84,7 @@ namespace UnityEngine
 					Step(c);
 			Call("LateUpdate");
 			shown.Clear();
-			foreach (var b in Live<MonoBehaviour>())
+			foreach (var b in Live<MonoBehaviour>().Where(b => b.started))
 			{
 				GUI.matrix = Matrix4x4.identity;
 				GUI.skin = null;
