@@ -34,7 +34,7 @@ public static class Scenes
 	/// <summary>An inspector field by name, where the script has it.</summary>
 	static void Set(Component script, string field, object value)
 	{
-		script.GetType().GetField(field ?? "")?.SetValue(script, value);
+		script.GetType().GetField(field)?.SetValue(script, value);
 	}
 	static T Add<T>(GameObject go) where T : Component { return go.AddComponent<T>(); }
 	static Texture2D Tex(string name, int width = 64, int height = 64) { return new Texture2D(width, height) { name = name }; }
@@ -106,11 +106,13 @@ public static class Scenes
 		public T Drive<T>(T script) where T : Component
 		{
 			var fields = new[] { "FrontLeftWheel", "FrontRightWheel", "RareLeftWheel", "RareRightWheel" };
-			var meshes = new[] { "frontLeftWheel", "frontRightWheel", "backLeftWheel", "backRightWheel", "", "", "rearLeftWheel", "rearRightWheel" };
-			for (int i = 0; i < 8; i++)
+			var meshes = new[] { "frontLeftWheel", "frontRightWheel", "backLeftWheel", "backRightWheel" };
+			for (int i = 0; i < 4; i++)
 			{
-				Set(script, i < 4 ? fields[i] : null, wheels[i % 4]);
-				Set(script, meshes[i], transforms[i % 4]);
+				Set(script, fields[i], wheels[i]);
+				Set(script, meshes[i], transforms[i]);
+				// AI_Car_M2 calls its back wheels rear wheels.
+				Set(script, meshes[i].Replace("back", "rear"), transforms[i]);
 			}
 			return script;
 		}
