@@ -46,8 +46,14 @@ public static class Program
 				Engine.Frame();
 				break;
 			case "touch":
-				Input.touches = new[] { new Touch { position = new Vector2(Number(words[1]), Screen.height - Number(words[2])), phase = TouchPhase.Began } };
-				Engine.Frame();
+				foreach (var phase in new[] { TouchPhase.Began, TouchPhase.Ended })
+				{
+					Input.touches = new[] { new Touch { position = new Vector2(Number(words[1]), Screen.height - Number(words[2])), phase = phase } };
+					Engine.Frame();
+				}
+				break;
+			case "tilt":
+				Input.acceleration = new Vector3(Number(words[1]), Number(words[2]), Number(words[3]));
 				break;
 			case "key":
 				Input.keys.Add(Enum.Parse<KeyCode>(words[1]));

@@ -34,10 +34,14 @@ static class Game
 		Engine.Frame();
 	}
 
+	/// <summary>A tap: the touch begins, ends on the next frame, and one more frame follows.</summary>
 	public static void Touch(float x, float y)
 	{
-		Input.touches = new[] { new Touch { position = new Vector2(x, Screen.height - y), phase = TouchPhase.Began } };
-		Engine.Frame();
+		foreach (var phase in new[] { TouchPhase.Began, TouchPhase.Ended })
+		{
+			Input.touches = new[] { new Touch { position = new Vector2(x, Screen.height - y), phase = phase } };
+			Engine.Frame();
+		}
 		Engine.Frame();
 	}
 

@@ -41,6 +41,7 @@ namespace UnityEngine
 			Time.timeScale = 1;
 			Input.Clear();
 			Input.axes.Clear();
+			Input.acceleration = Vector3.zero;
 			AudioListener.pause = quit = false;
 			pendingLevel = -1;
 			Application.loadedLevel = 0;
