@@ -23,7 +23,7 @@ public class Buttons : MonoBehaviour
 				if (t.phase == TouchPhase.Ended) {
 					btn_GUITexture.texture = btn_Textures [0];
 				}
-				if (btn_GUITexture.HitTest(t.position) && Garage_Controller.warning==0) {
+				if (t.phase == TouchPhase.Ended && btn_GUITexture.HitTest(t.position) && Garage_Controller.warning==0) {
 					ActionPerformed();
 					if(PlayerPrefs.GetInt("FxSound")==0) 
 						sound_Object.SendMessage("PlayButton_Sound");

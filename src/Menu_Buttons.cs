@@ -25,7 +25,7 @@ public class Menu_Buttons : MonoBehaviour
 				if (t.phase == TouchPhase.Ended) {
 					btn_GUITexture.texture =  btn_Textures [0];	
 				}
-				if (btn_GUITexture.HitTest(t.position)&& !Start_Race.show_Message && Start_Race.touch) {
+				if (t.phase == TouchPhase.Ended && btn_GUITexture.HitTest(t.position)&& !Start_Race.show_Message && Start_Race.touch) {
 					ActionPerformed();
 				}			
 			}

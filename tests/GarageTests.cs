@@ -81,5 +81,10 @@ public class GarageTests
 		Game.Click(600, 700);
 		Assert.Equal("Levels", Game.Scene);
 		Assert.Equal(2, PlayerPrefs.GetInt("Selected_Car"));
+
+		// A tap acts once, on release: the Settings button under the finger in Levels stays still.
+		Garage("CurrentCar", 2, "3rd_Car", 1, "Selected_Car", 1);
+		Game.Touch(580, 680);
+		Assert.Equal("Levels", Game.Scene);
 	}
 }

@@ -51,6 +51,10 @@ public class MenuTests
 		Game.Begin();
 		Game.Touch(800, 650);
 		Assert.Equal("Credits", Game.Scene);
+		// The garage's Back button lies under the same finger: the tap acts only once.
+		Game.Begin();
+		Game.Touch(150, 680);
+		Assert.Equal("MyCars", Game.Scene);
 	}
 
 	[Fact]
