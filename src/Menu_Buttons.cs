@@ -33,9 +33,9 @@ public class Menu_Buttons : MonoBehaviour
 
 	}
 	public void  OnMouseUp(){
-		// Mouse clicks act only off Android and iPhone. On those platforms the touch loop in
-		// Update handles input.
-		if(!IsMobile()) {	
+		// Mouse clicks act only off Android and iPhone, and, as touches do, not while the
+		// car-required message is shown or Start_Race has blocked input.
+		if(!IsMobile() && !Start_Race.show_Message && Start_Race.touch) {	
 			ActionPerformed();
 		}
 	}

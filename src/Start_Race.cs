@@ -57,7 +57,7 @@ public class Start_Race : MonoBehaviour
 	public virtual void  Update (){
 		if(Input.touchCount > 0)  	{		
 			foreach(Touch t in Input.touches)	{
-				if(t.phase == TouchPhase.Began && btn_GUITexture.HitTest(t.position)) {	
+				if(t.phase == TouchPhase.Began && btn_GUITexture.HitTest(t.position) && touch) {	
 					if(PlayerPrefs.GetInt("FxSound")==0) 
 						sound_Object.SendMessage("PlayRace_Sound");
 					btn_GUITexture.texture =  btn_Textures [1];				
@@ -65,19 +65,20 @@ public class Start_Race : MonoBehaviour
 				if (t.phase == TouchPhase.Ended) {
 					btn_GUITexture.texture =  btn_Textures [0];
 				}
-				if (btn_GUITexture.HitTest(t.position)) {
+				if (t.phase == TouchPhase.Ended && btn_GUITexture.HitTest(t.position) && touch) {
 					toDo();
 				}
 			}
 		}
-		// Escape, the Android back key, opens the exit dialog. Holding it only keeps setting the
-		// flag.
+		// Escape, the Android back key, opens the exit dialog and blocks input until Yes or No.
+		// Holding it only keeps setting the flags.
 		if(Input.GetKey(KeyCode.Escape)){
 			show_exitDialog=true;
+			touch=false;
 		}
 	}
 	public virtual void  OnMouseUp(){
-		if(!IsMobile()) {	
+		if(!IsMobile() && touch) {	
 			toDo ();
 		}		
 	}

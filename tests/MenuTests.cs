@@ -162,6 +162,10 @@ public class MenuTests
 		Input.keys.Add(KeyCode.Escape);
 		Engine.Frame();
 		Assert.True(Game.Shows("Do you want to exit"));
+		Game.Touch(450, 320);
+		Game.Click(450, 320);
+		Game.Touch(150, 650);
+		Assert.Equal("Levels", Game.Scene);
 		Game.Click(300, 400);
 		Assert.False(Game.Shows("Do you want to exit"));
 		Assert.False(Engine.quit);
