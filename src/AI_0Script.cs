@@ -190,10 +190,11 @@ public class AI_0Script : MonoBehaviour
 	}
 	public virtual void stopCar()
 	{
-		// Zeroing velocity and turning off gravity leaves the car where it is. This is called by
-		// name through SendMessage.
+		// Zeroing velocity, turning off gravity and ending its race leaves the car where it is.
+		// This is called by name through SendMessage.
 		rigidbody.velocity = Vector3.zero;
 		gameObject.rigidbody.useGravity = false;
+		gameFinished = true;
 	}
 	
 	public virtual void Main (){

@@ -192,10 +192,11 @@ public class AI_1Script : MonoBehaviour
 	}
 	public virtual void stopCar()
 	{
-		// Stops the car in place and keeps it from falling. It is reached by name through
-		// SendMessage.
+		// Stops the car in place, keeps it from falling and ends its drive. It is reached by name
+		// through SendMessage.
 		rigidbody.velocity = Vector3.zero;
 		gameObject.rigidbody.useGravity = false;
+		gameFinished = true;
 	}
 	
 	public virtual void Main (){

@@ -214,6 +214,7 @@ public class AI_2Script : MonoBehaviour {
 	{
 		rigidbody.velocity=Vector3.zero;
 		gameObject.rigidbody.useGravity=false;
+		gameFinished=true;
 
 	}
 }

@@ -185,5 +185,6 @@ public class AI_3Script : MonoBehaviour {
 	{
 		rigidbody.velocity=Vector3.zero;
 		gameObject.rigidbody.useGravity=false;
+		gameFinished=true;
 	}
 }

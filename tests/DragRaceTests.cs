@@ -135,5 +135,12 @@ public class DragRaceTests
 		pusher.position = Player.transform.position + new Vector3(-1.5f, 0, 2);
 		Engine.Frame();
 		Assert.Equal(8, Player.rigidbody.velocity.x);
+
+		var waypointCars = scripts.Skip(1).ToList();
+		foreach (var script in waypointCars)
+			script.SendMessage("stopCar");
+		var stopped = waypointCars.Select(s => s.transform.position).ToList();
+		Game.Wait(1);
+		Assert.Equal(stopped, waypointCars.Select(s => s.transform.position));
 	}
 }
