@@ -66,9 +66,9 @@ public class PlayerCar : MonoBehaviour
 
         currentAcceletaion = Vector3.Lerp(currentAcceletaion, (Input.acceleration - zeroAcceleration), Time.deltaTime / smooth);
         GetAxisH = Mathf.Clamp(currentAcceletaion.x * sensH, -1, 1);
-        // Steering is limited to ±12 degrees.
-        FrontWheel_right.steerAngle = 12f * (Input.GetAxis("Horizontal"));
-        FrontWheel_left.steerAngle = 12f * (Input.GetAxis("Horizontal"));
+        // Steering follows the Horizontal axis or the device's tilt and is limited to ±12 degrees.
+        FrontWheel_right.steerAngle = 12f * Mathf.Clamp(Input.GetAxis("Horizontal") + GetAxisH, -1, 1);
+        FrontWheel_left.steerAngle = 12f * Mathf.Clamp(Input.GetAxis("Horizontal") + GetAxisH, -1, 1);
     } // END OF Update()
 
     /// <summary>

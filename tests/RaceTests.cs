@@ -91,6 +91,10 @@ public class RaceTests
 		Assert.True(car.CurrentGear > 0);
 		Assert.Equal(-6f, car.FrontWheel_left.steerAngle);
 		Assert.True(car.FrontWheel_left.motorTorque > 0 && car.RearWheel_left.motorTorque == 0);
+		Input.axes["Horizontal"] = 0;
+		Input.acceleration = new Vector3(0.05f, 0, 0);
+		Game.Wait(2);
+		Assert.Equal(6f, car.FrontWheel_right.steerAngle, 0);
 	}
 
 	[Theory]
