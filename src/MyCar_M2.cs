@@ -419,7 +419,7 @@ public class MyCar_M2 : MonoBehaviour
                 break;
             case 2:
                 EngineTorque -= 40;
-                gear_resultText2.text = "Very Early Shift";
+                gear_resultText2.text = "Early Shift";
                 break;
             case 3:
                 // Phase 3 is graded by time since gearTimer: up to 0.3 s gives +20, up to 0.4 s

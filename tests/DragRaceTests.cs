@@ -44,7 +44,7 @@ public class DragRaceTests
 	[Theory]
 	[InlineData("gear_hud0", 0, "Very Early Shift", -300)]
 	[InlineData("gear_hud1", 0, "Early Shift", -100)]
-	[InlineData("gear_hud2", 0, "Very Early Shift", -40)]
+	[InlineData("gear_hud2", 0, "Early Shift", -40)]
 	[InlineData("gear_hud3", 0, "Perfect Shift", 20)]
 	[InlineData("gear_hud3", 20, "Good Shift", 15)]
 	[InlineData("gear_hud3", 29, "Late Shift", -10)]
