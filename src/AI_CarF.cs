@@ -21,7 +21,7 @@ public class AI_CarF : MonoBehaviour {
 	private float MaxEngineRPM=1500;
 	private float MinEngineRPM=500;
 	private float EngineRPM=0;
-	private int time;
+	private float time;
 	private int min;
 	private int sec;
 	private int fraction;
@@ -58,8 +58,7 @@ public class AI_CarF : MonoBehaviour {
 		
 		if(MyCarF.Go){
 			
-			// The time field holds Time.time truncated to whole seconds from the last frame before
-			// Go, so this can read up to one second high.
+			// The time field holds Time.time from the last frame before Go.
 			timeCount = Time.time-time;	
 			
 			if(MyCarF.Go){
@@ -95,7 +94,7 @@ public class AI_CarF : MonoBehaviour {
 		
 		else
 			
-		time = (int)Time.time;	
+		time = Time.time;	
 
 	}
 	

@@ -24,7 +24,7 @@ public class MyCar : MonoBehaviour
 	public GUIText win_Lose;
 	public GUISkin race_Skin;
 
-	protected int time;
+	protected float time;
 	float timeCount;
 	bool gameFinished;
 	bool show_Start;
@@ -60,8 +60,8 @@ public class MyCar : MonoBehaviour
 	public virtual void Update (){
 		if (!go)
 		{
-			// The whole second of the last frame before the start, as AI_Car holds it.
-			time = (int)Time.time;
+			// The time of the last frame before the start.
+			time = Time.time;
 			return;
 		}
 		timeCount = RaceTime();
@@ -72,10 +72,10 @@ public class MyCar : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Seconds since the start, counted as the opponent counts its own.
+	/// Seconds since the start, counted as the opponent counts its own: from the whole second, less 1.
 	/// </summary>
 	protected virtual float RaceTime (){
-		return Time.time - time - 1;
+		return Time.time - (int)time - 1;
 	}
 
 	public virtual void OnGUI (){

@@ -20,7 +20,8 @@ public class MyCarF : MyCar
 	protected override bool raceOver { get { return AI_CarF.gameFinished; } }
 
 	/// <summary>
-	/// AI_CarF counts without MyCar's one-second offset, so the player does too.
+	/// AI_CarF counts from the start itself, without MyCar's whole second and one-second offset, so
+	/// the player does too.
 	/// </summary>
 	protected override float RaceTime (){
 		return Time.time - time;
