@@ -220,7 +220,7 @@ public class AI_Car : MonoBehaviour {
 	/// <summary>
 	/// Shows the small Android activity indicator, then loads scene 0 after a zero-second wait.
 	/// </summary>
-	public  virtual  System.Collections.IEnumerator IEnumerator (){
+	public  virtual  System.Collections.IEnumerator LoadFirstScene (){
 		Handheld.SetActivityIndicatorStyle(AndroidActivityIndicatorStyle.Small);
 		Handheld.StartActivityIndicator();	
 		yield return new WaitForSeconds(0);

@@ -165,7 +165,7 @@ public class AI_CarF : MonoBehaviour {
 	}
 
 	
-	public IEnumerator IEnumerator(){
+	public IEnumerator LoadFirstScene(){
 		Handheld.SetActivityIndicatorStyle(AndroidActivityIndicatorStyle.Small);
 		Handheld.StartActivityIndicator();
 		yield return new WaitForSeconds(0.0f);

@@ -161,7 +161,7 @@ public class Garage_Car : MonoBehaviour
 	/// <summary>
 	/// Shows a small activity spinner, waits one frame and then loads scene index 0.
 	/// </summary>
-	public virtual IEnumerator  IEnumerator () {
+	public virtual IEnumerator  LoadFirstScene () {
 		Handheld.SetActivityIndicatorStyle(AndroidActivityIndicatorStyle.Small);
 		Handheld.StartActivityIndicator();
 		yield return new WaitForSeconds(0);

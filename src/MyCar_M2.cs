@@ -347,7 +347,7 @@ public class MyCar_M2 : MonoBehaviour
         hasWheelContact = false;
     } // END OF OnCollisionExit()
 
-    public virtual IEnumerator IEnumerator()
+    public virtual IEnumerator LoadFirstScene()
     {
         Handheld.SetActivityIndicatorStyle(AndroidActivityIndicatorStyle.Small);
         Handheld.StartActivityIndicator();
@@ -356,7 +356,7 @@ public class MyCar_M2 : MonoBehaviour
         yield return new WaitForSeconds(0);
 
         Application.LoadLevel(0);
-    } //END OF IEnumerator()
+    } //END OF LoadFirstScene()
 
     /// <summary>
     /// Hides the HUD at once, shows the result after 0.9 s, freezes the body, then loads the result
