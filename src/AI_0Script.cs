@@ -109,8 +109,7 @@ public class AI_0Script : MonoBehaviour
 				rigidbody.AddRelativeForce(0, 0, wheelForce);
 				// Drag becomes 4 only when steering beyond 18 degrees and moving faster than 10.
 				// Otherwise it stays 0 from the reset above.
-				if (!(Mathf.Abs(targetAngle) <= 18))
-				if (!(rigidbody.velocity.magnitude <= 10)) {  // speed of the car
+				if (Mathf.Abs(targetAngle) > 18 && rigidbody.velocity.magnitude > 10) {  // speed of the car
 					rigidbody.drag = 4;  // to slow the car
 				}
 			}
@@ -177,11 +176,7 @@ public class AI_0Script : MonoBehaviour
 	
 	public virtual void OnCollisionStay (UnityEngine.Collision collision){
 		// Any wheel in contact allows the drive force on the next physics step.
-		ContactPoint[] contacts = ((ContactPoint[]) (collision.contacts));
-		int i = 0;
-		int length = ((ContactPoint[])contacts).Length;
-		for (; i < length; ++i) {  // if the wheel spcifit collider hits the target then command to drive the car is permitted
-			ContactPoint contact = contacts[i];
+		foreach (ContactPoint contact in collision.contacts) {  // if the wheel spcifit collider hits the target then command to drive the car is permitted
 			if (contact.thisCollider.transform == frontLeftWheel) hasWheelContact = true;
 			if (contact.thisCollider.transform == frontRightWheel) hasWheelContact = true;
 			if (contact.thisCollider.transform == backLeftWheel) hasWheelContact = true;

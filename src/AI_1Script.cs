@@ -110,8 +110,7 @@ public class AI_1Script : MonoBehaviour
 				rigidbody.AddRelativeForce(0, 0, wheelForce);
 				// Braking drag of 4 needs both a turn sharper than 18 degrees and speed over 10.
 				// Either one alone keeps drag at 0.
-				if (!(Mathf.Abs(targetAngle) <= 18))
-				if (!(rigidbody.velocity.magnitude <= 10)) {  // speed of the car
+				if (Mathf.Abs(targetAngle) > 18 && rigidbody.velocity.magnitude > 10) {  // speed of the car
 					rigidbody.drag = 4;  // to slow the car
 				}
 			}
@@ -179,11 +178,7 @@ public class AI_1Script : MonoBehaviour
 	public virtual void OnCollisionStay (UnityEngine.Collision collision){
 		// Checks every contact against the four wheel transforms. Contacts from the car body alone
 		// never enable driving.
-		ContactPoint[] contacts = ((ContactPoint[]) (collision.contacts));
-		int i = 0;
-		int length = ((ContactPoint[])contacts).Length;
-		for (; i < length; ++i) {  // if the wheel spcifit collider hits the target then command to drive the car is permitted
-			ContactPoint contact = contacts[i];
+		foreach (ContactPoint contact in collision.contacts) {  // if the wheel spcifit collider hits the target then command to drive the car is permitted
 			if (contact.thisCollider.transform == frontLeftWheel) hasWheelContact = true;
 			if (contact.thisCollider.transform == frontRightWheel) hasWheelContact = true;
 			if (contact.thisCollider.transform == backLeftWheel) hasWheelContact = true;
