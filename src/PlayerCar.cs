@@ -60,10 +60,6 @@ public class PlayerCar : MonoBehaviour
         FrontWheel_right.motorTorque = (EngineTorque/GearRatio[CurrentGear])*speedFactor;
 
         //  Apply steer
-        Vector3 dir = Vector3.zero;
-
-        dir.x = Input.acceleration.x;
-
         currentAcceletaion = Vector3.Lerp(currentAcceletaion, (Input.acceleration - zeroAcceleration), Time.deltaTime / smooth);
         GetAxisH = Mathf.Clamp(currentAcceletaion.x * sensH, -1, 1);
         // Steering follows the Horizontal axis or the device's tilt and is limited to ±12 degrees.
@@ -79,20 +75,15 @@ public class PlayerCar : MonoBehaviour
     public virtual void ShiftGears()
     {
         var newGear = 0;
-        if (!(EngineRPM < MaxEngineRPM))
+        if (EngineRPM >= MaxEngineRPM)
         {
             newGear = CurrentGear;
+            for (var i = 0; i < GearRatio.Length; i++)
             {
-                var i = 0;
-                while (i < GearRatio.Length)
+                if (RearWheel_left.rpm*GearRatio[i] < MaxEngineRPM)
                 {
-                    if (!(RearWheel_left.rpm*GearRatio[i] >= MaxEngineRPM))
-                    {
-                        newGear = i;
-                        break;
-                    }
-
-                    ++i;
+                    newGear = i;
+                    break;
                 }
             }
             CurrentGear = newGear;
@@ -100,20 +91,15 @@ public class PlayerCar : MonoBehaviour
 
         // Downshift takes the highest gear whose product is above MinEngineRPM; if no gear is
         // above it, the gear is kept.
-        if (!(EngineRPM > MinEngineRPM))
+        if (EngineRPM <= MinEngineRPM)
         {
             newGear = CurrentGear;
+            for (var k = GearRatio.Length - 1; k >= 0; k--)
             {
-                var k = GearRatio.Length - 1;
-                while (k >= 0)
+                if (RearWheel_left.rpm*GearRatio[k] > MinEngineRPM)
                 {
-                    if (!(RearWheel_left.rpm*GearRatio[k] <= MinEngineRPM))
-                    {
-                        newGear = k;
-                        break;
-                    }
-
-                    --k;
+                    newGear = k;
+                    break;
                 }
             }
             CurrentGear = newGear;
