@@ -317,28 +317,19 @@ public class AI_Car_M2 : MonoBehaviour
 	}
 	public virtual void OnCollisionEnter (Collision collision)
 	{
-		if ((collision.collider.name == "FL_Collider") )
-				
-		{						
-			
-			{
-				// Pushes the player car sideways away from this car and adds 5 forward. Vertical
-				// speed is zeroed.
-				if (this.PlayerCar.rigidbody.position.x >= rigidbody.position.x) {
+		if (collision.collider.name == "FL_Collider")
+		{
+			// Pushes the player car sideways away from this car and adds 5 forward. Vertical
+			// speed is zeroed.
+			if (this.PlayerCar.rigidbody.position.x >= rigidbody.position.x) {
 
-					this.PlayerCar.rigidbody.velocity =		new Vector3 (8, 0, this.PlayerCar.rigidbody.velocity.z + 5);						
-				}
+				this.PlayerCar.rigidbody.velocity =		new Vector3 (8, 0, this.PlayerCar.rigidbody.velocity.z + 5);						
 			}
-			
 
-			{
-				if (this.PlayerCar.rigidbody.position.x < rigidbody.position.x) {
+			if (this.PlayerCar.rigidbody.position.x < rigidbody.position.x) {
 
-					this.PlayerCar.rigidbody.velocity =		new Vector3 (-10, 0, this.PlayerCar.rigidbody.velocity.z + 5);
-				}
+				this.PlayerCar.rigidbody.velocity =		new Vector3 (-10, 0, this.PlayerCar.rigidbody.velocity.z + 5);
 			}
-			
-
 		}
 	}
 	/// <summary>
