@@ -40,7 +40,7 @@ public class AI_Car : MonoBehaviour {
 	
 	//CAR MATERIAL
 	public Material[] carMaterial;
-	private Transform objects;
+	private Transform body;
 	public GameObject finishLine;
 	[System.NonSerialized]
 	public static float coveredDistance;
@@ -60,7 +60,7 @@ public class AI_Car : MonoBehaviour {
 	}
 	
 	public  virtual  void  Awake (){
-		objects = myCar.transform.FindChild("body_exterior");
+		body = myCar.transform.FindChild("body_exterior");
 	}
 	
 	/// <summary>
@@ -198,14 +198,14 @@ public class AI_Car : MonoBehaviour {
 	/// Any contact on one of the four wheel transforms counts as ground contact.
 	/// </summary>
 	public  virtual  void OnCollisionStay ( Collision collision ){
-		foreach(ContactPoint a in collision.contacts){
-			if ( a.thisCollider.transform == frontLeftWheel)
+		foreach(ContactPoint contact in collision.contacts){
+			if ( contact.thisCollider.transform == frontLeftWheel)
 				hasWheelContact = true;
-			if ( a.thisCollider.transform == frontRightWheel)
+			if ( contact.thisCollider.transform == frontRightWheel)
 				hasWheelContact = true;
-			if ( a.thisCollider.transform == backLeftWheel)
+			if ( contact.thisCollider.transform == backLeftWheel)
 				hasWheelContact = true;
-			if ( a.thisCollider.transform == backRightWheel)
+			if ( contact.thisCollider.transform == backRightWheel)
 				hasWheelContact = true;						
 		}		
 	}
@@ -251,20 +251,20 @@ public class AI_Car : MonoBehaviour {
 	/// unless it was set before.
 	/// </summary>
 	public  virtual  void EnginePower (){
-		var  curLevel = PlayerPrefs.GetInt("1_Stage");
-		if(curLevel == 0)
+		var  stageNo = PlayerPrefs.GetInt("1_Stage");
+		if(stageNo == 0)
 		{
 			EngineTorque = 1450;
 		}
-		else if(curLevel == 1)
+		else if(stageNo == 1)
 		{
 			EngineTorque =1470 ;
 		}
-		else if(curLevel == 2)
+		else if(stageNo == 2)
 		{
 			EngineTorque = 1480;
 		}
-		else if(curLevel == 3)
+		else if(stageNo == 3)
 		{
 			EngineTorque =1490 ;
 		}
@@ -275,100 +275,100 @@ public class AI_Car : MonoBehaviour {
 	/// own four stages.
 	/// </summary>
 	public  virtual  void EnginePower_1 (){
-		var  curLevel = PlayerPrefs.GetInt("1_Stage");
-		if(curLevel == 5)
+		var  stageNo = PlayerPrefs.GetInt("1_Stage");
+		if(stageNo == 5)
 		{
 			EngineTorque = 1960;
 		}
-		else if(curLevel == 6)
+		else if(stageNo == 6)
 		{
 			EngineTorque = 1965;
 		}
-		else if(curLevel == 7)
+		else if(stageNo == 7)
 		{
 			EngineTorque = 1995;
 		}
-		else if(curLevel == 8)
+		else if(stageNo == 8)
 		{
 			EngineTorque =2025 ;
 		}
 	}
 	
 	public  virtual  void EnginePower_2 (){
-		var  curLevel = PlayerPrefs.GetInt("1_Stage");
-		if(curLevel == 10)
+		var  stageNo = PlayerPrefs.GetInt("1_Stage");
+		if(stageNo == 10)
 		{
 			EngineTorque = 2190;
 		}
-		else if(curLevel == 11)
+		else if(stageNo == 11)
 		{
 			EngineTorque = 2240;
 		}
-		else if(curLevel == 12)
+		else if(stageNo == 12)
 		{
 			EngineTorque = 2310;
 		}
-		else if(curLevel == 13)
+		else if(stageNo == 13)
 		{
 			EngineTorque = 2350;
 		}
 	}
 	
 	public  virtual  void EnginePower_3 (){
-		var  curLevel = PlayerPrefs.GetInt("1_Stage");
-		if(curLevel == 15)
+		var  stageNo = PlayerPrefs.GetInt("1_Stage");
+		if(stageNo == 15)
 		{
 			EngineTorque = 2615;
 		}
-		else if(curLevel == 16)
+		else if(stageNo == 16)
 		{
 			EngineTorque =2625;
 		}
-		else if(curLevel == 17)
+		else if(stageNo == 17)
 		{
 			EngineTorque = 2650;
 		}
-		else if(curLevel == 18)
+		else if(stageNo == 18)
 		{
 			EngineTorque = 2680;
 		}
 	}
 	
 	public  virtual  void EnginePower_4 (){
-		var  curLevel = PlayerPrefs.GetInt("1_Stage");
-		if(curLevel == 20)
+		var  stageNo = PlayerPrefs.GetInt("1_Stage");
+		if(stageNo == 20)
 		{
 			EngineTorque = 1970;
 		}
-		else if(curLevel == 21)
+		else if(stageNo == 21)
 		{
 			EngineTorque = 1985;
 		}
-		else if(curLevel == 22)
+		else if(stageNo == 22)
 		{
 			EngineTorque = 2025;
 		}
-		else if(curLevel == 23)
+		else if(stageNo == 23)
 		{
 			EngineTorque = 2045;
 		}
 	}
 	
 	public  virtual  void EnginePower_5 (){
-		var  curLevel = PlayerPrefs.GetInt("1_Stage");
-		if(curLevel == 25)
+		var  stageNo = PlayerPrefs.GetInt("1_Stage");
+		if(stageNo == 25)
 		{
 			EngineTorque = 2445;
 		}
-		else if(curLevel == 26)
+		else if(stageNo == 26)
 		{
 			EngineTorque = 2455;
 		}
-		else if(curLevel == 27)
+		else if(stageNo == 27)
 		{
 			EngineTorque =2520;
 		}
-		else if(curLevel == 28)
+		else if(stageNo == 28)
 		{
 			EngineTorque = 2560;
 		}
@@ -379,30 +379,30 @@ public class AI_Car : MonoBehaviour {
 	/// entries.
 	/// </summary>
 	public  virtual  void CarType (){
-		var  curLevel = PlayerPrefs.GetInt("1_Stage");
-		if(curLevel == 0)
+		var  stageNo = PlayerPrefs.GetInt("1_Stage");
+		if(stageNo == 0)
 		{
-			objects.renderer.material = carMaterial[0];
+			body.renderer.material = carMaterial[0];
 		}
-		else if(curLevel == 1)
+		else if(stageNo == 1)
 		{
-			objects.renderer.material = carMaterial[1];
+			body.renderer.material = carMaterial[1];
 		}
-		else if(curLevel == 2)
+		else if(stageNo == 2)
 		{
-			objects.renderer.material = carMaterial[2];
+			body.renderer.material = carMaterial[2];
 		}
-		else if(curLevel == 3)
+		else if(stageNo == 3)
 		{
-			objects.renderer.material = carMaterial[3];
+			body.renderer.material = carMaterial[3];
 		}
-		else if(curLevel == 4)
+		else if(stageNo == 4)
 		{
-			objects.renderer.material = carMaterial[4];
+			body.renderer.material = carMaterial[4];
 		}
 		else 
 		{
-			objects.renderer.material = carMaterial[4];
+			body.renderer.material = carMaterial[4];
 		}
 	}
 	
@@ -410,114 +410,114 @@ public class AI_Car : MonoBehaviour {
 	/// Same mapping, shifted to stages 5 to 9.
 	/// </summary>
 	public  virtual  void CarType_1 (){
-		var  curLevel = PlayerPrefs.GetInt("1_Stage");
-		if(curLevel == 5)
+		var  stageNo = PlayerPrefs.GetInt("1_Stage");
+		if(stageNo == 5)
 		{
-			objects.renderer.material = carMaterial[0];
+			body.renderer.material = carMaterial[0];
 		}
-		else if(curLevel == 6)
+		else if(stageNo == 6)
 		{
-			objects.renderer.material = carMaterial[1];
+			body.renderer.material = carMaterial[1];
 		}
-		else if(curLevel == 7)
+		else if(stageNo == 7)
 		{
-			objects.renderer.material = carMaterial[2];
+			body.renderer.material = carMaterial[2];
 		}
-		else if(curLevel == 8)
+		else if(stageNo == 8)
 		{
-			objects.renderer.material = carMaterial[3];
+			body.renderer.material = carMaterial[3];
 		}
-		else if(curLevel == 9)
+		else if(stageNo == 9)
 		{
-			objects.renderer.material = carMaterial[4];
+			body.renderer.material = carMaterial[4];
 		}
 		else 
 		{
-			objects.renderer.material = carMaterial[4];
+			body.renderer.material = carMaterial[4];
 		}
 	}
 	
 	public  virtual  void CarType_2 (){
-		var  curLevel = PlayerPrefs.GetInt("1_Stage");
-		if(curLevel == 10)
+		var  stageNo = PlayerPrefs.GetInt("1_Stage");
+		if(stageNo == 10)
 		{
-			objects.renderer.material = carMaterial[0];
+			body.renderer.material = carMaterial[0];
 		}
-		else if(curLevel == 11)
+		else if(stageNo == 11)
 		{
-			objects.renderer.material = carMaterial[1];
+			body.renderer.material = carMaterial[1];
 		}
-		else if(curLevel ==12)
+		else if(stageNo ==12)
 		{
-			objects.renderer.material = carMaterial[2];
+			body.renderer.material = carMaterial[2];
 		}
-		else if(curLevel == 13)
+		else if(stageNo == 13)
 		{
-			objects.renderer.material = carMaterial[3];
+			body.renderer.material = carMaterial[3];
 		}
-		else if(curLevel == 14)
+		else if(stageNo == 14)
 		{
-			objects.renderer.material = carMaterial[4];
+			body.renderer.material = carMaterial[4];
 		}
 		else 
 		{
-			objects.renderer.material = carMaterial[4];
+			body.renderer.material = carMaterial[4];
 		}
 	}
 	
 	public  virtual  void CarType_3 (){
-		var  curLevel = PlayerPrefs.GetInt("1_Stage");
-		if(curLevel == 15)
+		var  stageNo = PlayerPrefs.GetInt("1_Stage");
+		if(stageNo == 15)
 		{
-			objects.renderer.material = carMaterial[0];
+			body.renderer.material = carMaterial[0];
 		}
-		else if(curLevel == 16)
+		else if(stageNo == 16)
 		{
-			objects.renderer.material = carMaterial[1];
+			body.renderer.material = carMaterial[1];
 		}
-		else if(curLevel == 17)
+		else if(stageNo == 17)
 		{
-			objects.renderer.material = carMaterial[2];
+			body.renderer.material = carMaterial[2];
 		}
-		else if(curLevel == 18)
+		else if(stageNo == 18)
 		{
-			objects.renderer.material = carMaterial[3];
+			body.renderer.material = carMaterial[3];
 		}
-		else if(curLevel == 19)
+		else if(stageNo == 19)
 		{
-			objects.renderer.material = carMaterial[4];
+			body.renderer.material = carMaterial[4];
 		}
 		else 
 		{
-			objects.renderer.material = carMaterial[4];
+			body.renderer.material = carMaterial[4];
 		}
 	}
 	
 	public  virtual  void CarType_4 (){
-		var  curLevel = PlayerPrefs.GetInt("1_Stage");
-		if(curLevel == 20)
+		var  stageNo = PlayerPrefs.GetInt("1_Stage");
+		if(stageNo == 20)
 		{
-			objects.renderer.material = carMaterial[0];
+			body.renderer.material = carMaterial[0];
 		}
-		else if(curLevel == 21)
+		else if(stageNo == 21)
 		{
-			objects.renderer.material = carMaterial[1];
+			body.renderer.material = carMaterial[1];
 		}
-		else if(curLevel == 22)
+		else if(stageNo == 22)
 		{
-			objects.renderer.material = carMaterial[2];
+			body.renderer.material = carMaterial[2];
 		}
-		else if(curLevel == 23)
+		else if(stageNo == 23)
 		{
-			objects.renderer.material = carMaterial[3];
+			body.renderer.material = carMaterial[3];
 		}
-		else if(curLevel == 24)
+		else if(stageNo == 24)
 		{
-			objects.renderer.material = carMaterial[4];
+			body.renderer.material = carMaterial[4];
 		}
 		else 
 		{
-			objects.renderer.material = carMaterial[4];
+			body.renderer.material = carMaterial[4];
 		}
 	}
 	/// <summary>
