@@ -212,48 +212,48 @@ public class Garage_Car : MonoBehaviour
 	/// (unset) or any other value keeps the current material.
 	/// </summary>
 	public virtual void  car_Color1 (){
-		int temp=PlayerPrefs.GetInt("Car1_Color");
-		if(temp==1)
+		int color_Index=PlayerPrefs.GetInt("Car1_Color");
+		if(color_Index==1)
 			body.renderer.material=materials_List[0];
-		else if(temp==2)
+		else if(color_Index==2)
 			body.renderer.material=materials_List[1];
-		else if(temp==3)
+		else if(color_Index==3)
 			body.renderer.material=materials_List[2];
-		else if(temp==4)
+		else if(color_Index==4)
 			body.renderer.material=materials_List[3];			
 	}	
 	public virtual void  car_Color2 (){
-		int temp=PlayerPrefs.GetInt("Car2_Color");
-		if(temp==1)
+		int color_Index=PlayerPrefs.GetInt("Car2_Color");
+		if(color_Index==1)
 			body.renderer.material=materials_List[0];
-		else if(temp==2)
+		else if(color_Index==2)
 			body.renderer.material=materials_List[1];
-		else if(temp==3)
+		else if(color_Index==3)
 			body.renderer.material=materials_List[2];
-		else if(temp==4)
+		else if(color_Index==4)
 			body.renderer.material=materials_List[3];			
 	}
 
 	public virtual void  car_Color3 (){
-		int temp=PlayerPrefs.GetInt("Car3_Color");
-		if(temp==1)
+		int color_Index=PlayerPrefs.GetInt("Car3_Color");
+		if(color_Index==1)
 			body.renderer.material=materials_List[0];
-		else if(temp==2)
+		else if(color_Index==2)
 			body.renderer.material=materials_List[1];
-		else if(temp==3)
+		else if(color_Index==3)
 			body.renderer.material=materials_List[2];
-		else if(temp==4)
+		else if(color_Index==4)
 			body.renderer.material=materials_List[3];			
 	}
 	public virtual void  car_Color4 (){
-		int temp=PlayerPrefs.GetInt("Car4_Color");
-		if(temp==1)
+		int color_Index=PlayerPrefs.GetInt("Car4_Color");
+		if(color_Index==1)
 			body.renderer.material=materials_List[0];
-		else if(temp==2)
+		else if(color_Index==2)
 			body.renderer.material=materials_List[1];
-		else if(temp==3)
+		else if(color_Index==3)
 			body.renderer.material=materials_List[2];
-		else if(temp==4)
+		else if(color_Index==4)
 			body.renderer.material=materials_List[3];			
 	}
 
