@@ -12,7 +12,7 @@ public class AI_Car : MonoBehaviour {
 	
 	public WheelCollider RareLeftWheel ;
 	public WheelCollider RareRightWheel;
-	private float Value;
+	private float torqueShare;
 	public GameObject myCar;
 	private bool hasWheelContact=false;
 	public Transform frontLeftWheel;
@@ -68,7 +68,7 @@ public class AI_Car : MonoBehaviour {
 	/// them.
 	/// </summary>
 	public  virtual  void  Start (){
-		Value = 0.5f;
+		torqueShare = 0.5f;
 		opponentFinishTime = 0;
 		coveredDistance = 0;
 		gameFinished = false;
@@ -130,10 +130,10 @@ public class AI_Car : MonoBehaviour {
 				ShiftGears();
 				FrontLeftWheel.motorTorque = EngineTorque /GearRatio[CurrentGear]*0.95f ;
 				FrontRightWheel.motorTorque = EngineTorque /GearRatio[CurrentGear]*0.95f ;
-				// Value is 0.5 from Start, so each front wheel gets half of EngineTorque divided
-				// by the gear ratio.
-				FrontLeftWheel.motorTorque = EngineTorque /GearRatio[CurrentGear]*Value ;
-				FrontRightWheel.motorTorque = EngineTorque /GearRatio[CurrentGear]*Value ;
+				// torqueShare is 0.5 from Start, so each front wheel gets half of EngineTorque
+				// divided by the gear ratio.
+				FrontLeftWheel.motorTorque = EngineTorque /GearRatio[CurrentGear]*torqueShare ;
+				FrontRightWheel.motorTorque = EngineTorque /GearRatio[CurrentGear]*torqueShare ;
 				
 				// Gear 0 and any gear above 3 keep whatever limit was set last. Level3 gets higher
 				// limits in gears 2 and 3.

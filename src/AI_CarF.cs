@@ -11,7 +11,7 @@ public class AI_CarF : MonoBehaviour {
 	public WheelCollider FrontRightWheel;
 	public WheelCollider RareLeftWheel;
 	public WheelCollider RareRightWheel;
-	private float Value=0.5f;
+	private float torqueShare=0.5f;
 	public GameObject myCar;
 	private bool hasWheelContact;
 	public Transform frontLeftWheel, frontRightWheel,backLeftWheel, backRightWheel;
@@ -39,7 +39,7 @@ public class AI_CarF : MonoBehaviour {
 	public void Start () {
 		// Static fields keep their values when a level is reloaded, so every race resets them
 		// here.
-		Value=0.5f;
+		torqueShare=0.5f;
 		opponentFinishTime=0;
 		coveredDistance=0;
 		gameFinished=false;
@@ -72,10 +72,10 @@ public class AI_CarF : MonoBehaviour {
 			FrontLeftWheel.motorTorque = (EngineTorque/GearRatio[CurrentGear])*0.95f;
 			FrontRightWheel.motorTorque = (EngineTorque/GearRatio[CurrentGear])*0.95f;   	
 			
-			// Value of 0.5 halves the torque. For example, 1530 torque with a ratio of 3 gives 255
-			// per wheel.
-			FrontLeftWheel.motorTorque = (EngineTorque/GearRatio[CurrentGear])*Value;
-			FrontRightWheel.motorTorque = (EngineTorque/GearRatio[CurrentGear])*Value;
+			// torqueShare of 0.5 halves the torque. For example, 1530 torque with a ratio of 3 gives
+			// 255 per wheel.
+			FrontLeftWheel.motorTorque = (EngineTorque/GearRatio[CurrentGear])*torqueShare;
+			FrontRightWheel.motorTorque = (EngineTorque/GearRatio[CurrentGear])*torqueShare;
 			
 				// Gear 0 keeps whatever limit was set last, starting at 1500.
 				switch (CurrentGear){

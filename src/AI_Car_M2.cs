@@ -39,7 +39,7 @@ public class AI_Car_M2 : MonoBehaviour
 	public Vector3 targetPosition;
 	[HideInInspector]
 	public int layerMask = 256;
-	private float Value = 0;
+	private float torqueShare = 0;
 	public float[]	GearRatio; 
 	private int CurrentGear =0;
 	private float EngineTorque = 2000.0f;
@@ -68,7 +68,7 @@ public class AI_Car_M2 : MonoBehaviour
 	{
 		// Static fields outlive scene reloads, so each race start clears them here.
 		startRace = false;
-		Value = 0.5f;
+		torqueShare = 0.5f;
 		opponentFinishTime_M2 = 0;	
 		coveredDistance_M2 = 0;
 		advance_Next = true;
@@ -126,7 +126,7 @@ public class AI_Car_M2 : MonoBehaviour
 		if (hasWheelContact) {
 			// Same torque formula as the wheel motors, pushed straight onto the body. For example,
 			// 2000 / ratio 2 * 0.5 gives 500. GearRatio must hold an entry for CurrentGear.
-			rigidbody.AddRelativeForce (0, 0, (EngineTorque / GearRatio [CurrentGear] * Value));
+			rigidbody.AddRelativeForce (0, 0, (EngineTorque / GearRatio [CurrentGear] * torqueShare));
 			// Extra drag only holds until the next FixedUpdate, which recomputes drag from speed
 			// before steering again.
 			if ((Mathf.Abs (targetAngle) > 18) && (rigidbody.velocity.magnitude > 10)) {
@@ -160,8 +160,8 @@ public class AI_Car_M2 : MonoBehaviour
 		// Mean front wheel rpm times the ratio. For example, 400 and 500 rpm at ratio 3 give 1350.
 		EngineRPM = (FrontLeftWheel.rpm + FrontRightWheel.rpm)/2 * GearRatio[CurrentGear];
 		ShiftGears();
-		FrontLeftWheel.motorTorque = EngineTorque / GearRatio [CurrentGear] * Value;
-		FrontRightWheel.motorTorque = EngineTorque / GearRatio [CurrentGear] * Value;
+		FrontLeftWheel.motorTorque = EngineTorque / GearRatio [CurrentGear] * torqueShare;
+		FrontRightWheel.motorTorque = EngineTorque / GearRatio [CurrentGear] * torqueShare;
 					// Gear 0 has no case, so it keeps whatever cap was last set, starting at 1500.
 					switch(CurrentGear) {
 					case 1:

@@ -8,7 +8,7 @@ public class Garage_Car : MonoBehaviour
 	public 	WheelCollider FrontRightWheel ;
 	public 	WheelCollider RareLeftWheel;
 	public 	WheelCollider RareRightWheel;
-	float Value;	
+	float torqueShare;	
 	public GameObject myCar;
 	bool hasWheelContact;	
 	public Transform frontLeftWheel;
@@ -38,7 +38,7 @@ public class Garage_Car : MonoBehaviour
 		sound_Object=(MyUnitySingleton)FindObjectOfType(typeof(MyUnitySingleton));
 	}
 	public virtual void  Start (){
-		Value = 0.3f;
+		torqueShare = 0.3f;
 		switch(PlayerPrefs.GetInt("CurrentCar"))
 		{
 		case 0:
@@ -64,10 +64,10 @@ public class Garage_Car : MonoBehaviour
 		EngineRPM = (FrontLeftWheel.rpm+ FrontRightWheel.rpm)/2 * GearRatio [CurrentGear]; 
 		FrontLeftWheel.motorTorque = (EngineTorque / GearRatio[CurrentGear])*0.95f; 
 		FrontRightWheel.motorTorque = (EngineTorque / GearRatio[CurrentGear])*0.95f;		
-		// Torque per front wheel is EngineTorque / ratio × Value. With the defaults and ratio 4
-		// that is 1000 / 4 × 0.3 = 75.
-		FrontLeftWheel.motorTorque= (EngineTorque / GearRatio[CurrentGear])* Value; 
-		FrontRightWheel.motorTorque= (EngineTorque / GearRatio[CurrentGear])*  Value;
+		// Torque per front wheel is EngineTorque / ratio × torqueShare. With the defaults and
+		// ratio 4 that is 1000 / 4 × 0.3 = 75.
+		FrontLeftWheel.motorTorque= (EngineTorque / GearRatio[CurrentGear])* torqueShare; 
+		FrontRightWheel.motorTorque= (EngineTorque / GearRatio[CurrentGear])*  torqueShare;
 	}	
 	/// <summary>
 	/// At or above MaxEngineRPM this picks the first gear whose ratio times left-wheel rpm reaches

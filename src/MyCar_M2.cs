@@ -14,7 +14,7 @@ public class MyCar_M2 : MonoBehaviour
     public WheelCollider RareLeftWheel;
     public WheelCollider RareRightWheel;
 
-    float Value;
+    float torqueShare;
 
     public GameObject myCar;
 
@@ -111,7 +111,7 @@ public class MyCar_M2 : MonoBehaviour
 
         startTime = (int) Time.time;
 
-        Value = 0.5f;
+        torqueShare = 0.5f;
         myFinishTime_M2 = 0;
 
         shiftingPhase = 0;
@@ -186,8 +186,8 @@ public class MyCar_M2 : MonoBehaviour
         coveredDistance_M2 = ((finishLine.transform.position.z - transform.position.z) / 4991) * 665;
 
         EngineRPM = (FrontLeftWheel.rpm + FrontRightWheel.rpm) / 2 * GearRatio[CurrentGear];
-        FrontLeftWheel.motorTorque = EngineTorque / GearRatio[CurrentGear] * Value;
-        FrontRightWheel.motorTorque = EngineTorque / GearRatio[CurrentGear] * Value;
+        FrontLeftWheel.motorTorque = EngineTorque / GearRatio[CurrentGear] * torqueShare;
+        FrontRightWheel.motorTorque = EngineTorque / GearRatio[CurrentGear] * torqueShare;
 
         // Phases 0 to 2 split MinEngineRPM..MaxEngineRPM in three; phase 3 is at or above
         // MaxEngineRPM, and gearTimer marks when it began (once is cleared by each shift).
