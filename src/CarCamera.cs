@@ -39,12 +39,12 @@ public class CarCamera : MonoBehaviour {
 			if(!pauseGame)
 			{
 				var   rotationAngle   =   rotationVector.y;
-				var heightt =  car.position.y+height;
+				var wantedHeight =  car.position.y+height;
 				var wantedForward =  this.transform.eulerAngles.y;
 				
 				// At 60 fps a damping of 3 closes 5% of the remaining angle each frame.
 				wantedForward = Mathf.LerpAngle (wantedForward, rotationAngle, rotationDamping*Time.deltaTime);
-				myHeight = Mathf.Lerp(myHeight, heightt , heightDamping*Time.deltaTime);
+				myHeight = Mathf.Lerp(myHeight, wantedHeight , heightDamping*Time.deltaTime);
 				var  currentRotation = Quaternion.Euler (0, wantedForward, 0);
 				transform.position = car.position;
 				transform.position -= currentRotation * Vector3.forward * distance;
@@ -64,9 +64,9 @@ public class CarCamera : MonoBehaviour {
 		}
 		else
 		rotationVector.y = car.eulerAngles.y;
-		var  acc = car.rigidbody.velocity.magnitude;
+		var  speed = car.rigidbody.velocity.magnitude;
 		// Field of view widens with speed: 20 m/s with a ratio of 0.5 gives 70.
-		this.camera.fieldOfView = defaultFov  + (acc*zoomRacio);
+		this.camera.fieldOfView = defaultFov  + (speed*zoomRacio);
 	}
 	
 	public  virtual  void Pause () {
@@ -125,7 +125,7 @@ public class CarCamera : MonoBehaviour {
 		
 	}
 	
-	public  virtual  void MoveCloser ( Transform transformm ) {
+	public  virtual  void MoveCloser ( Transform target ) {
 		
 		distance = 5.0f;
 		height = 6.0f;
