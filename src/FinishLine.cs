@@ -61,7 +61,7 @@ public class FinishLine : MonoBehaviour {
 					playerCarObject.SendMessage("MakeSlow");
 					playerCarObject.SendMessage("CameraChange");
 					enemyCar.SendMessage("CalculateFinishTime");
-					StartCoroutine(Trigger());
+					StartCoroutine(ShowCloseFinish());
 				}
 				else
 				{
@@ -85,18 +85,18 @@ public class FinishLine : MonoBehaviour {
 					playerCarObject.SendMessage("MakeSlow");
 					playerCarObject.SendMessage("CameraChange");
 					playerCarObject.SendMessage("CalculateFinishTime");
-					StartCoroutine(Trigger());
+					StartCoroutine(ShowCloseFinish());
 				}
 				else{
 				
-					StartCoroutine(Trigger1());
+					StartCoroutine(ShowFinish());
 					playerCarObject.SendMessage("CalculateFinishTime");
 				}
 			}
 			
 			else
 			{
-				StartCoroutine(Trigger1());
+				StartCoroutine(ShowFinish());
 				// playerTimer means the close-finish path has already set the player's time.
 				if(!playerTimer)
 				playerCarObject.SendMessage("CalculateFinishTime2");
@@ -108,7 +108,7 @@ public class FinishLine : MonoBehaviour {
 	/// <summary>
 	/// The cars are released from the freeze before StopCar is sent.
 	/// </summary>
-	public  virtual  IEnumerator Trigger () {
+	public  virtual  IEnumerator ShowCloseFinish () {
 		yield return new WaitForSeconds(2.0f);
 		finishTexture.gameObject.SetActive(true);
 		display = true;
@@ -123,7 +123,7 @@ public class FinishLine : MonoBehaviour {
 		}
 	}
 	
-	public  virtual  IEnumerator Trigger1 () {
+	public  virtual  IEnumerator ShowFinish () {
 		
 		// Assign runs before the 1 s wait, and the opponent is never frozen on this path.
 		playerCarObject.SendMessage("Assign");

@@ -54,7 +54,7 @@ public class FinishLineF : MonoBehaviour {
 					playerCarObject.SendMessage("MakeSlow");
 					playerCarObject.SendMessage("CameraChange");
 					enemyCar.SendMessage("CalculateFinishTime");
-					StartCoroutine(Trigger());
+					StartCoroutine(ShowCloseFinish());
 					}
 				
 					else enemyCar.SendMessage("CalculateFinishTime2");	
@@ -80,16 +80,16 @@ public class FinishLineF : MonoBehaviour {
 					playerCarObject.SendMessage("MakeSlow");
 					playerCarObject.SendMessage("CameraChange");
 					playerCarObject.SendMessage("CalculateFinishTime");
-					StartCoroutine(Trigger());
+					StartCoroutine(ShowCloseFinish());
 				}
 				else {
-					StartCoroutine(Trigger1());
+					StartCoroutine(ShowFinish());
 					playerCarObject.SendMessage("CalculateFinishTime");
 				}
 			}
 			
 			else{
-					StartCoroutine(Trigger1());
+					StartCoroutine(ShowFinish());
 					if(!playerTimer)
 						playerCarObject.SendMessage("CalculateFinishTime2");
 				}
@@ -101,7 +101,7 @@ public class FinishLineF : MonoBehaviour {
 	/// The 2 s delay keeps both cars frozen before physics is restored. StopCar then needs a
 	/// non-kinematic body.
 	/// </summary>
-	public IEnumerator Trigger(){
+	public IEnumerator ShowCloseFinish(){
 		yield return new WaitForSeconds(2f);
 		finishTexture.gameObject.SetActive(true);
 		display=true;
@@ -115,7 +115,7 @@ public class FinishLineF : MonoBehaviour {
 		}
 	}
 	
-	public IEnumerator Trigger1(){
+	public IEnumerator ShowFinish(){
 		playerCarObject.SendMessage("Assign");
 		yield return new WaitForSeconds(1f);
 		display=true;
