@@ -31,7 +31,7 @@ public class Levels_Buttons : MonoBehaviour
 					btn_GUITexture.texture =  btn_Textures [0];
 				}		
 				if (btn_GUITexture.HitTest(t.position) && Start_Race.touch) {
-					toDo();
+					ActionPerformed();
 				}			
 			}
 		}
@@ -70,7 +70,7 @@ public class Levels_Buttons : MonoBehaviour
 	}
 	public void  OnMouseUp(){
 		if(!IsMobile() && Start_Race.touch) {	
-			toDo();
+			ActionPerformed();
 		}
 	}
 	public virtual bool  IsMobile(){
@@ -83,7 +83,7 @@ public class Levels_Buttons : MonoBehaviour
 	/// <summary>
 	/// Only the listed names are stored. Any other btn_Name leaves the selection unchanged.
 	/// </summary>
-	public virtual void  toDo(){
+	public virtual void  ActionPerformed(){
 		temp=0;
 		switch (btn_Name) 
 		{

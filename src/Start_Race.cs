@@ -66,7 +66,7 @@ public class Start_Race : MonoBehaviour
 					btn_GUITexture.texture =  btn_Textures [0];
 				}
 				if (t.phase == TouchPhase.Ended && btn_GUITexture.HitTest(t.position) && touch) {
-					toDo();
+					ActionPerformed();
 				}
 			}
 		}
@@ -79,7 +79,7 @@ public class Start_Race : MonoBehaviour
 	}
 	public virtual void  OnMouseUp(){
 		if(!IsMobile() && touch) {	
-			toDo ();
+			ActionPerformed ();
 		}		
 	}
 	public virtual bool  IsMobile(){
@@ -89,7 +89,7 @@ public class Start_Race : MonoBehaviour
 		}
 		return state;
 	}
-	public virtual void  toDo(){
+	public virtual void  ActionPerformed(){
 		// Level0 and Level1 use the same car name. FreeLevel skips the car check and loads its
 		// scene directly.
 		switch (PlayerPrefs.GetString("Btn_Name")) {
