@@ -6,7 +6,7 @@ public class Levels_Buttons : MonoBehaviour
 	public  Texture2D[] btn_Textures ;		
 	public GUITexture btn_GUITexture;
 	public  string btn_Name;
-	int temp;
+	int shownUnselected;
 	MyUnitySingleton sound_Object;
 	public virtual void  Start (){
 		// An empty "Btn_Name" means no level was ever picked, so "Level0" becomes the default and
@@ -35,10 +35,10 @@ public class Levels_Buttons : MonoBehaviour
 				}			
 			}
 		}
-		if(temp==0)
+		if(shownUnselected==0)
 		if(btn_Name!=PlayerPrefs.GetString("Btn_Name"))
 		{
-			temp=1;
+			shownUnselected=1;
 			switch(btn_Name)
 			{
 			case "Level0":
@@ -84,7 +84,7 @@ public class Levels_Buttons : MonoBehaviour
 	/// Only the listed names are stored. Any other btn_Name leaves the selection unchanged.
 	/// </summary>
 	public virtual void  ActionPerformed(){
-		temp=0;
+		shownUnselected=0;
 		switch (btn_Name) 
 		{
 		case "Level0":	
