@@ -24,8 +24,10 @@ public class AI_Car : MonoBehaviour {
 	public float[] GearRatio ;
 	private int CurrentGear ;
 	private float EngineTorque ;
-	private float MaxEngineRPM ;
-	private float MinEngineRPM;
+	// These limits are only the starting values. Update raises MaxEngineRPM as the car reaches
+	// gears 1 to 3.
+	private float MaxEngineRPM = 1500.0f;
+	private float MinEngineRPM = 500.0f;
 	private float EngineRPM;
 	
 	//TIME
@@ -50,14 +52,6 @@ public class AI_Car : MonoBehaviour {
 	private float originalWidth = 1024;
 	private float originalHeight = 768;
 	private Vector3 scale ;
-	/// <summary>
-	/// These limits are only the starting values. Update raises MaxEngineRPM as the car reaches
-	/// gears 1 to 3.
-	/// </summary>
-	public AI_Car (){
-		MaxEngineRPM = 1500.0f;
-		MinEngineRPM = 500.0f;
-	}
 	
 	public  virtual  void  Awake (){
 		body = myCar.transform.FindChild("body_exterior");
