@@ -264,7 +264,7 @@ public class Start_Race : MonoBehaviour
 				touch=true;
 				show_exitDialog=false;
 			}
-			GUI.Label(new Rect(230,300,600,50),string.Format("{0}","Do you want to exit"));
+			GUI.Label(new Rect(230,300,600,50),"Do you want to exit");
 		}
 		// The matrix is restored so later OnGUI drawing is not scaled.
 		GUI.matrix = svMat; // restore current matrix
